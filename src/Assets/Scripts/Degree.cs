@@ -1,0 +1,9 @@
+public enum Degree
+{
+    Beginning,
+    GoingForward,
+    Improving,
+    GettingThere,
+    Speaker,
+    Stories
+}

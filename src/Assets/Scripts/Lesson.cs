@@ -1,0 +1,24 @@
+public enum Lesson
+{
+    Lesson1,
+    Lesson2,
+    Lesson3,
+    Lesson4,
+    Lesson5,
+    Lesson6,
+    Lesson7,
+    Lesson8,
+    Lesson9,
+    Lesson10,
+    Lesson11,
+    Lesson12,
+    Lesson13,
+    Lesson14,
+    Lesson15,
+    Lesson16,
+    Lesson17,
+    Lesson18,
+    Lesson19,
+    Lesson20,
+    Lesson21
+}

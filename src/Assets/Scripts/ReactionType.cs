@@ -1,0 +1,5 @@
+public enum ReactionType{
+    Neutral,
+    Happy,
+    Sad
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace ETFXPEL
+{
+    public enum ButtonTypes { NotDefined, Previous, Next };
+}

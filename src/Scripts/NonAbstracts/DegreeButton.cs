@@ -1,0 +1,9 @@
+public class DegreeButton : BaseButton
+{
+    public async override void OnButtonClick()
+    {
+        base.OnButtonClick();
+
+        await GetComponent<DegreeListing>().OnDegreeButtonClicked();
+    }
+}
