@@ -7,6 +7,9 @@ public class DatabaseManager : MonoBehaviour
 {
     public static DatabaseManager Instance;
 
+    public string scriptURL = "https://content-host.example/components/script.php";
+    public string uploadedFilesURL = "https://www.content-host.example/uploaded_files/";
+
     private void Awake()
     {
         if (Instance == null)
@@ -27,7 +30,7 @@ public class DatabaseManager : MonoBehaviour
         form.AddField("columns", columnNames);
         form.AddField("condition", conditions);
 
-        using (UnityWebRequest www = UnityWebRequest.Post("https://content-host.example/components/script.php", form))
+        using (UnityWebRequest www = UnityWebRequest.Post(scriptURL, form))
         {
             www.timeout = 15;
             try
@@ -57,11 +60,11 @@ public class DatabaseManager : MonoBehaviour
 
         if(!isGameImage)
         {   
-            imageURL = $"https://www.content-host.example/uploaded_files/images/{imageID}.png";
+            imageURL = $"{uploadedFilesURL}images/{imageID}.png";
         }
         else
         {            
-            imageURL = $"https://www.content-host.example/uploaded_files/gameimages/{imageID}.png";
+            imageURL = $"{uploadedFilesURL}gameimages/{imageID}.png";
         }
 
         using (UnityWebRequest request = UnityWebRequestTexture.GetTexture(imageURL))
@@ -96,7 +99,7 @@ public class DatabaseManager : MonoBehaviour
         string extension1 = ".mp3";
 
         // Construct the URL
-        string url = $"https://www.content-host.example/uploaded_files/audio/{audioID}{extension1}"; 
+        string url = $"{uploadedFilesURL}audio/{audioID}{extension1}"; 
 
         using (UnityWebRequest request = UnityWebRequestMultimedia.GetAudioClip(url, AudioType.MPEG))
         {
@@ -116,7 +119,7 @@ public class DatabaseManager : MonoBehaviour
             catch (Exception)
             {
                 // Construct the URL
-                string url2 = $"https://www.content-host.example/uploaded_files/audio/{audioID}.wav"; 
+                string url2 = $"{uploadedFilesURL}audio/{audioID}.wav"; 
 
                 using (UnityWebRequest secondRequest = UnityWebRequestMultimedia.GetAudioClip(url2, AudioType.WAV))
                 {

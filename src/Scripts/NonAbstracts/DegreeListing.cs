@@ -81,7 +81,7 @@ public class DegreeListing : BaseListingScript
         MovementManager.Instance.MoveToExitPoint(MovementManager.Instance.degreeParentTransform);
     }
 
-    private static string EscapeSqlValue(string value)
+    public static string EscapeSqlValue(string value)
     {
         return value?.Replace("'", "''");
     }

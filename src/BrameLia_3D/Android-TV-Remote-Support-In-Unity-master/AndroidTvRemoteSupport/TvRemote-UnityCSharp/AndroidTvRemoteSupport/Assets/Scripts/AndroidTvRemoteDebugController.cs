@@ -88,6 +88,11 @@ namespace EvneTor.AndroidRemoteSupport.Samples.Scripts
             }
         }
 
+        private string GetStringValue<T>(T value) where T : struct
+        {
+            return value.ToString();
+        }
+
         private void SetText(Text text, string prefix, string value)
         {
             text.text = prefix + value;

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class PlaylistData
+{
+    public string id;
+    public string title;
+    public string date;
+}

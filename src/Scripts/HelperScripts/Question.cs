@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Question
+{
+    public string correctAnswer;
+    public Sprite questionSprite;
+    public AudioClip soundClip;
+}
