@@ -131,7 +131,7 @@ namespace Firebase.Extensions
 {
     public static class TaskExtension
     {
-        public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation) => task.ContinueWith(t => UnityEngine.Host.Post(() => continuation(t)));
+        public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation) => task.ContinueWith(t => UnityEngine.Host.Post(() => continuation(t)), TaskContinuationOptions.ExecuteSynchronously);
     }
 }
 
