@@ -33,7 +33,7 @@ public partial class Scene
                 break;
             case "dpad":
                 var direction = rest switch { "left" => new Vector2(-1, 0), "right" => new Vector2(1, 0), "up" => new Vector2(0, 1), _ => new Vector2(0, -1) };
-                Press("DPad", direction, Vector2Zero);
+                Press("DPad", direction, new Vector2(0, 0));
                 answer = "dpad " + rest;
                 break;
             case "remote":
@@ -58,8 +58,6 @@ public partial class Scene
         Settle();
         return answer;
     }
-
-    static readonly Vector2 Vector2Zero = new Vector2(0, 0);
 
     // A remote key: pressed for a frame, then released.
     void Press(string action, object pressed, object released)

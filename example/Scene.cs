@@ -1,11 +1,9 @@
 // Unity's part of the start: the scene and the prefabs as the scene file would hold them, every
 // inspector field set; missing art is a blank placeholder. It runs frames and delivers input.
 using System.Reflection;
-using System.Text;
 using EvneTor.AndroidRemoteSupport.Samples.Scripts;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using UnityEngine.Video;

@@ -121,7 +121,7 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public Transform transform => (Transform)components[0];
         public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        bool live => activeInHierarchy && !(isAsset || transform.parent != null && transform.parent.gameObject.IsAssetPart);
+        bool live => activeInHierarchy && !IsAssetPart;
         bool IsAssetPart => isAsset || transform.parent != null && transform.parent.gameObject.IsAssetPart;
 
         public void SetActive(bool value)
