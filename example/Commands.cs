@@ -48,7 +48,8 @@ public partial class Scene
                 answer = dragged == null || target == null ? $"cannot drag '{rest}'" : $"dragged {rest}";
                 break;
             case "wait":
-                Wait(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
+                if (!float.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds)) return "wait <seconds>";
+                Wait(seconds);
                 return $"waited {rest} s";
             case "show":
                 return Show();
@@ -64,7 +65,7 @@ public partial class Scene
     {
         InputAction.Feed(action, pressed);
         Frame();
-        InputAction.Feed(action, released, action != "DPad");
+        InputAction.Feed(action, released, true);
     }
 
     static void Drag(DragAnswer answer, Transform target)

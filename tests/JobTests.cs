@@ -45,7 +45,8 @@ public class JobTests : SceneTest
     public void TheIntroLeavesAfterItsTime()
     {
         Assert.True(scene.intro.activeInHierarchy);
-        scene.Wait(3.1f);
+        Assert.Equal("wait <seconds>", scene.Do("wait"));
+        Assert.Equal("waited 3.1 s", scene.Do("wait 3.1"));
         Assert.True(scene.intro == null);
     }
 
@@ -163,6 +164,13 @@ public class JobTests : SceneTest
         Assert.Equal("k31_1.mp3", VolumeOnOff.instance.audioSource.clip.name);
         Do("click Next");
         Assert.False(lesson.imageText.gameObject.activeSelf);
+
+        Do("dpad left");
+        scene.Wait(0.3f);
+        Do("dpad right");
+        scene.Wait(0.5f);
+        Assert.Equal("2/2", lesson.indexText.text);
+        Assert.DoesNotContain("\"31\"", Await(DatabaseManager.Instance.GetDataFromSite("completed", "lesson_id", "user_id = 'helped'")));
     }
 
     [Fact]
@@ -195,10 +203,14 @@ public class JobTests : SceneTest
         SignIn("player");
         Walk("Başla", "Beginning", "Greetings", "multiple");
         var game = scene.Find<DragGamePage>("MultipleChoiceGamePage");
-        Do($"click {game.answerButtonList.First(a => !a.isCorrect).answerString}");
+        Assert.Equal(2, game.answerButtonList.Count(a => a.gameObject.activeSelf));
+        Do($"click {game.answerButtonList.First(a => !a.isCorrect && a.gameObject.activeSelf).answerString}");
         Assert.Equal("Sad", game.reactionImage.sprite.name);
         Do($"click {game.activeQuestion.correctAnswer}");
         Assert.Equal("Happy", game.reactionImage.sprite.name);
+        scene.Wait(2.6f);
+        scene.Settle();
+        Assert.Equal(new[] { game.activeQuestion.correctAnswer }, game.answerButtonList.Where(a => a.isCorrect && a.gameObject.activeSelf).Select(a => a.answerString));
 
         Do("click MultipleChoiceGamePage/Geri");
         Assert.True(game == null);
@@ -242,7 +254,7 @@ public class JobTests : SceneTest
         Walk("Başla", "Kumanda");
         Do("remote Select", "remote Select", "dpad up");
         Assert.Equal("Select: Pressed 2 times", scene.Find<Text>("SelectText").text);
-        Assert.Equal("Dpad: (0.00, 0.00)", scene.Find<Text>("DpadText").text);
+        Assert.Equal("Dpad: (0.00, 1.00)", scene.Find<Text>("DpadText").text);
         Assert.Equal("Devices: ['AndroidGamepad':'TV Remote'], ", scene.Find<Text>("DeviceName").text);
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine.InputSystem;
 
-// The class Unity generates from the project's input actions: a UI map with a pass-through
-// Vector2 DPad action, which reports every change, (0,0) on release included.
+// The class Unity generates from the project's input actions: a UI map with a Vector2 DPad
+// value action, which reports a press as performed and the release as canceled.
 public class InputActions
 {
     public UIActions UI { get; } = new UIActions();

@@ -24,11 +24,13 @@ public class LessonPageWithHelp : AbstractBaseLessonPage
     {
         controls.Enable();
         controls.UI.DPad.performed += OnDPadInput;
+        controls.UI.DPad.canceled += OnDPadInput;
     }
 
     private void OnDisable()
     {
         controls.UI.DPad.performed -= OnDPadInput;
+        controls.UI.DPad.canceled -= OnDPadInput;
         controls.Disable();
     }
 

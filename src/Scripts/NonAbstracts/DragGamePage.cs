@@ -23,6 +23,7 @@ public class DragGamePage : AbstractBaseGamePage
         foreach (var answer in answerButtonList)
         {
             ((DragAnswer)answer).isCorrect = false;
+            answer.gameObject.SetActive(true);
         }   
 
         DragAnswer correctAnswer = new DragAnswer();
@@ -61,6 +62,11 @@ public class DragGamePage : AbstractBaseGamePage
         for (int i = 0; i < 2; i++)
         {
             var answer = GetRandomAnswer();
+            if (answer == null)
+            {
+                answerButtonList[i+1].gameObject.SetActive(false);
+                continue;
+            }
 
             answerButtonList[i+1].answerString = answer.answerString;
             answerButtonList[i+1].isCorrect = answer.isCorrect;

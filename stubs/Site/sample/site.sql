@@ -20,5 +20,5 @@ INSERT INTO konuanlatim VALUES('k11_10','11','Nice to meet you.'),('k11_1','11',
 INSERT INTO konuanlatim2 VALUES('k31_1','31','Mother'),('k31_2','31','My mother is kind.'),('k41_1','41','Bread'),('k41_2','41','I like bread.');
 INSERT INTO gameinfos VALUES('1','101','drag','active',''),('1','102','multiple','active','');
 INSERT INTO gameinfos2 VALUES('3','301','drag','active','');
-INSERT INTO gamequestions VALUES('101','g101_1','cat'),('101','g101_2','dog'),('101','g101_3','bird'),('102','g102_1','red'),('102','g102_2','blue'),('102','g102_3','green');
+INSERT INTO gamequestions VALUES('101','g101_1','cat'),('101','g101_2','dog'),('101','g101_3','bird'),('102','g102_1','red'),('102','g102_2','blue');
 INSERT INTO gamequestions2 VALUES('301','g301_1','mother'),('301','g301_2','father'),('301','g301_3','sister');
