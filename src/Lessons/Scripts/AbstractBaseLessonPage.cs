@@ -66,19 +66,19 @@ public abstract class AbstractBaseLessonPage : MonoBehaviour
     }
 
 
-    public virtual void AdjustPage(LessonImage lessonImagee, bool shouldPlaySound = true)
+    public virtual void AdjustPage(LessonImage imageData, bool shouldPlaySound = true)
     {
 
-        Sprite sprite = lessonImagee.sprite;
+        Sprite sprite = imageData.sprite;
 
 
         lessonImage.sprite = sprite;
-        imageText.SetText(lessonImagee.questionText);
-        indexText.SetText(lessonImagee.index + "/" + maxIndex);
+        imageText.SetText(imageData.questionText);
+        indexText.SetText(imageData.index + "/" + maxIndex);
 
         if (shouldPlaySound) 
         {
-            PlaySound(lessonImagee);
+            PlaySound(imageData);
         }
     }
 

@@ -65,7 +65,7 @@ public class LessonPage : AbstractBaseLessonPage
         endButton.onClick.RemoveAllListeners();
 
         VolumeOnOff.instance.StopSound();
-        ContinueBackgroundVideo2();
+        ContinueBackgroundVideo();
         Destroy(gameObject);
     }
     public override void FinishLesson()
@@ -167,7 +167,7 @@ public class LessonPage : AbstractBaseLessonPage
         }
 
     }
-    private void ContinueBackgroundVideo2()
+    private void ContinueBackgroundVideo()
     {
         // Video oynatmaya devam et
         if (VideoController.Instance != null)

@@ -119,9 +119,9 @@ public class DatabaseManager : MonoBehaviour
             catch (Exception)
             {
                 // Construct the URL
-                string url2 = $"{uploadedFilesURL}audio/{audioID}.wav"; 
+                string wavURL = $"{uploadedFilesURL}audio/{audioID}.wav"; 
 
-                using (UnityWebRequest secondRequest = UnityWebRequestMultimedia.GetAudioClip(url2, AudioType.WAV))
+                using (UnityWebRequest secondRequest = UnityWebRequestMultimedia.GetAudioClip(wavURL, AudioType.WAV))
                 {
                     secondRequest.timeout = 15;
                     try
@@ -136,9 +136,9 @@ public class DatabaseManager : MonoBehaviour
 
                         return DownloadHandlerAudioClip.GetContent(secondRequest);
                     }
-                    catch (Exception ex1)
+                    catch (Exception ex)
                     {
-                        Debug.Log("Error: " + ex1.Message);
+                        Debug.Log("Error: " + ex.Message);
                         return null;
                     }
                 }

@@ -55,13 +55,13 @@ public class DegreeListing : BaseListingScript
             queryParameters.columnNames = "id, playlist_id, title, date, status";
             queryParameters.conditions = $"playlist_id = '{EscapeSqlValue(unitListing.playlist_id)}' AND status = 'active'";
 
-            QueryParameters queryParameters1 = new QueryParameters();
-            queryParameters1.tableName = useSecondTables ? "gameinfos2" : "gameinfos";
-            queryParameters1.columnNames = "playlist_id, gameid, game_type, status";
-            queryParameters1.conditions = $"playlist_id = '{EscapeSqlValue(unitListing.playlist_id)}' AND status = 'active'";
+            QueryParameters gameQueryParameters = new QueryParameters();
+            gameQueryParameters.tableName = useSecondTables ? "gameinfos2" : "gameinfos";
+            gameQueryParameters.columnNames = "playlist_id, gameid, game_type, status";
+            gameQueryParameters.conditions = $"playlist_id = '{EscapeSqlValue(unitListing.playlist_id)}' AND status = 'active'";
 
             unitListing.InitListingParameters(queryParameters);
-            unitListing.InitGameListingParameters(queryParameters1);
+            unitListing.InitGameListingParameters(gameQueryParameters);
 
         }
 

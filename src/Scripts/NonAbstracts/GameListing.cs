@@ -46,12 +46,12 @@ public class GameListing : BaseListingScript
         {
             QuestionData item = this.questionData[i];
 
-            Question questionData = new Question();
+            Question question = new Question();
 
-            questionData.correctAnswer = item.correct_answer;
-            questionData.questionSprite = await GetSpriteFromServer(item.imageid, true);
+            question.correctAnswer = item.correct_answer;
+            question.questionSprite = await GetSpriteFromServer(item.imageid, true);
            
-            questionDataList.Add(questionData);
+            questionDataList.Add(question);
 
            LoadingManager.Instance.FillImage(i+1, this.questionData.Count);
         }

@@ -155,9 +155,9 @@ public abstract class AbstractBaseGamePage : MonoBehaviour
 
     private void FillAnswerList()
     {
-        foreach (var Question in questionList)
+        foreach (var question in questionList)
         {
-            answerListForRandomization.Add(Question.correctAnswer);
+            answerListForRandomization.Add(question.correctAnswer);
         }
     }
 

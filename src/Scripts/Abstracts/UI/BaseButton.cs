@@ -36,12 +36,12 @@ public class BaseButton : MonoBehaviour
 
     private string TrimText(string text)
     {
-        string k = text.Replace("&#39", "'");
-        string[] str = k.Split('-');
+        string decodedText = text.Replace("&#39", "'");
+        string[] parts = decodedText.Split('-');
 
-        if (str.Length > 1)
+        if (parts.Length > 1)
         {        
-            string y = str[1];
+            string y = parts[1];
 
             y = y.Trim();
 
@@ -49,7 +49,7 @@ public class BaseButton : MonoBehaviour
         }
         else
         {
-            return k;
+            return decodedText;
         }
     }
 
