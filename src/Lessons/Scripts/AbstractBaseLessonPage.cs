@@ -69,10 +69,7 @@ public abstract class AbstractBaseLessonPage : MonoBehaviour
     public virtual void AdjustPage(LessonImage imageData, bool shouldPlaySound = true)
     {
 
-        Sprite sprite = imageData.sprite;
-
-
-        lessonImage.sprite = sprite;
+        lessonImage.sprite = imageData.sprite;
         imageText.SetText(imageData.questionText);
         indexText.SetText(imageData.index + "/" + maxIndex);
 
@@ -119,10 +116,7 @@ public abstract class AbstractBaseLessonPage : MonoBehaviour
     {
 
         VolumeOnOff.instance.StopSound();
-
-        AudioClip clip = lessonImage.soundClip;
-
-        VolumeOnOff.instance.PlaySound(clip);
+        VolumeOnOff.instance.PlaySound(lessonImage.soundClip);
     }
 
     public void GetAllLessonImages(List<LessonImage> lessonList)

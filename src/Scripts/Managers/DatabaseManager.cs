@@ -43,8 +43,7 @@ public class DatabaseManager : MonoBehaviour
                     return null;
                 }
 
-                string responseText = www.downloadHandler.text;
-                return responseText;
+                return www.downloadHandler.text;
             }
             catch (Exception ex)
             {
@@ -96,10 +95,8 @@ public class DatabaseManager : MonoBehaviour
 
     public async Task<AudioClip> GetAudioClipFromSite(string audioID)
     {
-        string extension1 = ".mp3";
-
         // Construct the URL
-        string url = $"{uploadedFilesURL}audio/{audioID}{extension1}"; 
+        string url = $"{uploadedFilesURL}audio/{audioID}.mp3"; 
 
         using (UnityWebRequest request = UnityWebRequestMultimedia.GetAudioClip(url, AudioType.MPEG))
         {

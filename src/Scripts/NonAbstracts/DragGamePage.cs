@@ -22,17 +22,12 @@ public class DragGamePage : AbstractBaseGamePage
 
         foreach (var answer in answerButtonList)
         {
-            ((DragAnswer)answer).isCorrect = false;
+            answer.isCorrect = false;
             answer.gameObject.SetActive(true);
         }   
 
-        DragAnswer correctAnswer = new DragAnswer();
-
-        correctAnswer.answerString = activeQuestion.correctAnswer;
-        correctAnswer.isCorrect = true;
-
-        answerButtonList[0].answerString = correctAnswer.answerString;
-        answerButtonList[0].isCorrect = correctAnswer.isCorrect;
+        answerButtonList[0].answerString = activeQuestion.correctAnswer;
+        answerButtonList[0].isCorrect = true;
 
         answerButtonList[0].InitAnswer();
     }
@@ -52,9 +47,7 @@ public class DragGamePage : AbstractBaseGamePage
         
         usedAnswer = answerString;
 
-        DragAnswer answer = new DragAnswer() { answerString = answerString };
-
-        return answer;
+        return new DragAnswer() { answerString = answerString };
     }
 
     private void AdjustRandomAnswers()

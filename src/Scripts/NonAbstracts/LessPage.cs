@@ -92,11 +92,6 @@ public class LessPage : BasePage
                 objectToHide.SetActive(false);
             }
 
-            if (viewportToResize != null)
-            {
-                ScrollRect viewportScrollRect = viewportToResize.GetComponent<ScrollRect>();
-            }
-
             if (targetGameObject != null && targetGridLayoutGroup != null)
             {
                 targetGridLayoutGroup.constraint = GridLayoutGroup.Constraint.FixedColumnCount;

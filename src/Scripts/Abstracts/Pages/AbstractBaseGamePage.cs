@@ -44,8 +44,7 @@ public abstract class AbstractBaseGamePage : MonoBehaviour
 
     public virtual void AdjustPage(Question question, bool shouldPlaySound = true)
     {
-        var sprite = question.questionSprite;
-        gamePageImage.sprite = sprite;
+        gamePageImage.sprite = question.questionSprite;
         answerParent.DOLocalMoveX(endPoint.localPosition.x, 2);
 
         if (shouldPlaySound)
@@ -57,9 +56,7 @@ public abstract class AbstractBaseGamePage : MonoBehaviour
     public void PlaySound(Question question)
     {
         VolumeOnOff.instance.StopSound();
-
-        var sound = question.soundClip;
-        VolumeOnOff.instance.PlaySound(sound);
+        VolumeOnOff.instance.PlaySound(question.soundClip);
     }
 
     public void GetAllQuestions(List<Question> questionList)

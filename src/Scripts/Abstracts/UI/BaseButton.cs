@@ -41,11 +41,7 @@ public class BaseButton : MonoBehaviour
 
         if (parts.Length > 1)
         {        
-            string y = parts[1];
-
-            y = y.Trim();
-
-            return y;
+            return parts[1].Trim();
         }
         else
         {
