@@ -27,10 +27,10 @@ public abstract class AbstractBaseLessonPage : MonoBehaviour
     public TextMeshProUGUI imageText;
     public TextMeshProUGUI indexText;
 
-    //1,2,3... Sayýlarýný Temsil Eder
+    //1,2,3... Sayılarını Temsil Eder
     public int maxIndex;
 
-    //Ýleri - Geri Butonlarý
+    //İleri - Geri Butonları
     public Button nextButton;
     public Button prevButton;
 

@@ -21,7 +21,7 @@ public class button : MonoBehaviour
     {
         anotherScreenButtons = AnotherScreen.GetComponentsInChildren<Button>();
     }
-    //Buton ile Ýlk Yeri Gönderme
+    //Buton ile İlk Yeri Gönderme
     private float entrypoint = 1202;
     private float midpoint = -960;
     private float exitpoint = -3134;
@@ -124,7 +124,7 @@ public class button : MonoBehaviour
     }
 
 
-    // Baþlangýç noktasý deðiþkenleri
+    // Başlangıç noktası değişkenleri
     private readonly float ISentrypoint = 2166f;
     private readonly float ISmidpoint = 3f;
     private readonly float ISexitpoint = -2169f;
@@ -141,19 +141,19 @@ public class button : MonoBehaviour
 
         SetButtonsInteractable(false);
 
-        // Mevcut ekranýn konumunu güncelliyoruz
+        // Mevcut ekranın konumunu güncelliyoruz
         CurrentScreen.transform.DOLocalMoveX(ISexitpoint, 1f, false).OnComplete(() =>
         {
             CurrentScreen.SetActive(false);
         });
 
-        // Diðer ekranýn baþlangýç konumunu "entrypoint" konumuna getiriyoruz
+        // Diğer ekranın başlangıç konumunu "entrypoint" konumuna getiriyoruz
         Vector3 newPosition = AnotherScreen.transform.localPosition;
         newPosition.x = ISentrypoint;
         AnotherScreen.transform.localPosition = newPosition;
         AnotherScreen.SetActive(true);
 
-        // Diðer ekranýn hedef konumunu "midpoint" konumuna getiriyoruz
+        // Diğer ekranın hedef konumunu "midpoint" konumuna getiriyoruz
         AnotherScreen.transform.DOLocalMoveX(ISmidpoint, 1f, false).OnComplete(() =>
         {
             isAnimating = false;
@@ -173,20 +173,20 @@ public class button : MonoBehaviour
 
         SetButtonsInteractable(false);
 
-        // Diðer ekranýn baþlangýç konumunu "exitpoint" konumuna getiriyoruz
+        // Diğer ekranın başlangıç konumunu "exitpoint" konumuna getiriyoruz
         Vector3 newPosition = AnotherScreen.transform.localPosition;
         newPosition.x = ISexitpoint;
         AnotherScreen.transform.localPosition = newPosition;
         AnotherScreen.SetActive(true);
 
-        // Diðer ekranýn hedef konumunu "midpoint" konumuna getiriyoruz
+        // Diğer ekranın hedef konumunu "midpoint" konumuna getiriyoruz
         AnotherScreen.transform.DOLocalMoveX(ISmidpoint, 1f, false).OnComplete(() =>
         {
             isAnimating = false;
             SetButtonsInteractable(true);
         });
 
-        // Mevcut ekranýn konumunu güncelliyoruz
+        // Mevcut ekranın konumunu güncelliyoruz
         CurrentScreen.transform.DOLocalMoveX(ISentrypoint, 1f, false).OnComplete(() =>
         {
             CurrentScreen.SetActive(false);
