@@ -46,12 +46,12 @@ public class button : MonoBehaviour
             midpoint = canvasDisiButon.midpoint;
             exitpoint = canvasDisiButon.exitpoint;
         }
-        CanvasDisiButon Canvas;
+        CanvasDisiButon anotherCanvasDisiButon;
         
-        if (AnotherScreen.TryGetComponent(out Canvas))
+        if (AnotherScreen.TryGetComponent(out anotherCanvasDisiButon))
         {
          
-            targetMidpoint = Canvas.midpoint;
+            targetMidpoint = anotherCanvasDisiButon.midpoint;
            
         }
         CurrentScreen.transform.DOLocalMoveX(exitpoint, 1f, false).OnComplete(() =>
@@ -93,12 +93,12 @@ public class button : MonoBehaviour
             midpoint = canvasDisiButon.midpoint;
             exitpoint = canvasDisiButon.exitpoint;
         }
-        CanvasDisiButon Canvas;
+        CanvasDisiButon anotherCanvasDisiButon;
 
-        if (AnotherScreen.TryGetComponent(out Canvas))
+        if (AnotherScreen.TryGetComponent(out anotherCanvasDisiButon))
         {
 
-            targetMidpoint = Canvas.midpoint;
+            targetMidpoint = anotherCanvasDisiButon.midpoint;
 
         }
         // Calculate the new position for AnotherScreen
